@@ -47,6 +47,7 @@ namespace DrareLio
             this.server.Name = "server";
             this.server.Size = new System.Drawing.Size(350, 23);
             this.server.TabIndex = 1;
+            this.server.KeyDown += new System.Windows.Forms.KeyEventHandler(this.textbox_KeyDownHandler);
             // 
             // label1
             // 
