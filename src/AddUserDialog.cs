@@ -9,6 +9,11 @@ namespace DrareLio
     /// </summary>
     public partial class AddUserDialog : Form
     {
+        public AddUserDialog(Form1 parent)
+        {
+            throw new NotImplementedException();
+        }
+
         internal IDictionary<string, GroupInfo> getGroupMap()
         {
             throw new NotImplementedException();

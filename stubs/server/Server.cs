@@ -154,6 +154,12 @@ namespace StubServer
                         ["teamInfoList"] = teamList(session.Company, session.User),
                         ["treeNodeList"] = teamDrives(session.Company, session.User).ToString(Formatting.None)
                     };
+                case "getDriveUsers":
+                    return driveUsers(session, get(form, "driveId"));
+                case "updateCart":
+                    return updateCart(session, JObject.Parse(get(form, "cartInfo")));
+                case "roomStart":
+                    return roomStart(session);
                 case "roomStatus":
                     return roomStatus(get(form, "convertId"));
                 case "roomCancel":
@@ -461,6 +467,37 @@ namespace StubServer
             return new JObject { ["result"] = true, ["driveInfoList"] = invalid };
         }
 
+        /// <summary>The users of a drive: its members, its team's, or the whole company's.</summary>
+        private JObject driveUsers(Session session, string driveId)
+        {
+            JObject drive = findDrive(session.Company["drives"], driveId);
+            if (drive == null)
+            {
+                return new JObject { ["result"] = false, ["errorCode"] = "404" };
+            }
+            JToken members = drive["members"];
+            if (members == null && drive["teamId"] != null)
+            {
+                members = session.Company["teams"].FirstOrDefault(t => (string)t["teamId"] == (string)drive["teamId"])?["members"];
+            }
+            JArray users = new JArray();
+            foreach (JObject user in session.Company["users"])
+            {
+                if (members == null || members.Any(m => (string)m == (string)user["userId"]))
+                {
+                    users.Add(new JObject
+                    {
+                        ["userId"] = user["userId"],
+                        ["userName"] = user["userName"],
+                        ["loginName"] = user["loginName"],
+                        ["userType"] = "user",
+                        ["driveId"] = driveId
+                    });
+                }
+            }
+            return new JObject { ["result"] = true, ["userList"] = users };
+        }
+
         // ---- files and distributions ----
 
         private JObject upload(HttpListenerRequest request)
@@ -480,13 +517,48 @@ namespace StubServer
         /// Registers a distribution of uploaded files and gives its convertId. A PDF is converted
         /// over the following status polls; any other file fails.
         /// </summary>
-        internal string startRoom(string fileId)
+        private string startRoom(string fileId)
         {
             Upload file;
             m_uploads.TryGetValue(fileId, out file);
             string convertId = "c" + (m_nextId++);
             m_rooms[convertId] = new Room { IsPdf = file != null && isPdf(file.Bytes), Status = 0 };
             return convertId;
+        }
+
+        /// <summary>
+        /// Keeps the cart as the user's, for the next login. Its drives come as the client's
+        /// maps, with "driveId", and are kept in its drive shape, with "id".
+        /// </summary>
+        private JObject updateCart(Session session, JObject cart)
+        {
+            foreach (JObject drive in cart["driveInfoList"] ?? new JArray())
+            {
+                drive["id"] = drive["driveId"];
+                drive.Remove("driveId");
+            }
+            session.User["cartInfo"] = cart;
+            return new JObject { ["result"] = true };
+        }
+
+        /// <summary>Starts the distribution of the user's cart: a convertId for each file set.</summary>
+        private JObject roomStart(Session session)
+        {
+            JObject cart = (JObject)session.User["cartInfo"];
+            if (cart == null || !(cart["driveInfoList"] is JArray drives) || drives.Count == 0)
+            {
+                return new JObject { ["result"] = false, ["errorMessage"] = "配布先がありません" };
+            }
+            if (!(cart["fileSetList"] is JArray fileSets) || fileSets.Count == 0)
+            {
+                return new JObject { ["result"] = false, ["errorMessage"] = "データファイルがありません" };
+            }
+            JArray convertIds = new JArray();
+            foreach (JObject fileSet in fileSets)
+            {
+                convertIds.Add(startRoom((string)fileSet["fileList"][0]["fileId"]));
+            }
+            return new JObject { ["result"] = true, ["convertIdList"] = convertIds };
         }
 
         private static bool isPdf(byte[] bytes)
