@@ -57,6 +57,8 @@ namespace DrareLio
             this.groupBoxUsers = new System.Windows.Forms.GroupBox();
             this.panelUsers = new System.Windows.Forms.FlowLayoutPanel();
             this.buttonAddUser = new System.Windows.Forms.Button();
+            this.buttonAutoExec = new System.Windows.Forms.Button();
+            this.buttonShortcut = new System.Windows.Forms.Button();
             this.buttonDistribute = new System.Windows.Forms.Button();
             this.buttonClose = new System.Windows.Forms.Button();
             this.groupBox1.SuspendLayout();
@@ -401,6 +403,28 @@ namespace DrareLio
             this.buttonAddUser.UseVisualStyleBackColor = true;
             this.buttonAddUser.Click += new System.EventHandler(this.buttonAddUser_Click);
             // 
+            // buttonAutoExec
+            // 
+            this.buttonAutoExec.Name = "buttonAutoExec";
+            this.buttonAutoExec.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.buttonAutoExec.Location = new System.Drawing.Point(20, 712);
+            this.buttonAutoExec.Size = new System.Drawing.Size(105, 29);
+            this.buttonAutoExec.TabIndex = 9;
+            this.buttonAutoExec.Text = "自動配布";
+            this.buttonAutoExec.UseVisualStyleBackColor = true;
+            this.buttonAutoExec.Click += new System.EventHandler(this.buttonAutoExec_Click);
+            // 
+            // buttonShortcut
+            // 
+            this.buttonShortcut.Name = "buttonShortcut";
+            this.buttonShortcut.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.buttonShortcut.Location = new System.Drawing.Point(135, 712);
+            this.buttonShortcut.Size = new System.Drawing.Size(135, 29);
+            this.buttonShortcut.TabIndex = 10;
+            this.buttonShortcut.Text = "ショートカット作成";
+            this.buttonShortcut.UseVisualStyleBackColor = true;
+            this.buttonShortcut.Click += new System.EventHandler(this.buttonShortcut_Click);
+            // 
             // buttonDistribute
             // 
             this.buttonDistribute.Name = "buttonDistribute";
@@ -430,6 +454,8 @@ namespace DrareLio
             this.ClientSize = new System.Drawing.Size(640, 755);
             this.Controls.Add(this.buttonClose);
             this.Controls.Add(this.buttonDistribute);
+            this.Controls.Add(this.buttonShortcut);
+            this.Controls.Add(this.buttonAutoExec);
             this.Controls.Add(this.groupBoxUsers);
             this.Controls.Add(this.groupBoxOptions);
             this.Controls.Add(this.groupBoxFiles);
@@ -445,6 +471,7 @@ namespace DrareLio
             this.Text = "DrareLio";
             this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.Form1_FormClosed);
             this.Load += new System.EventHandler(this.Form1_Load);
+            this.Shown += new System.EventHandler(this.Form1_Shown);
             this.groupBox1.ResumeLayout(false);
             this.groupBox1.PerformLayout();
             this.groupBoxFiles.ResumeLayout(false);
@@ -493,6 +520,8 @@ namespace DrareLio
         private System.Windows.Forms.GroupBox groupBoxUsers;
         private System.Windows.Forms.FlowLayoutPanel panelUsers;
         private System.Windows.Forms.Button buttonAddUser;
+        private System.Windows.Forms.Button buttonAutoExec;
+        private System.Windows.Forms.Button buttonShortcut;
         private System.Windows.Forms.Button buttonDistribute;
         private System.Windows.Forms.Button buttonClose;
     }

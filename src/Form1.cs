@@ -22,6 +22,12 @@ namespace DrareLio
         // A local path, or null for a file that was uploaded before the window opened.
         private List<String> m_filePaths = new List<String>();
         private List<FileSetInfo> m_fileSets = new List<FileSetInfo>();
+        private bool m_needAutoExecDialog = false;
+        private Dictionary<String, Object> m_paramDic = null;
+        private Timer m_autoExecTimer = null;
+        private bool m_jobRunning = false;
+        private HashSet<String> m_ignoreFiles = new HashSet<String>();
+        private HashSet<String> m_ioErrorFiles = new HashSet<String>();
 
         public Form1(AccountInfo account)
         {
@@ -107,16 +113,6 @@ namespace DrareLio
         {
             m_account.cartInfo.expireDate = expireDate;
             showDate(dateExpire, expireDate);
-        }
-
-        public void setNeedAutoExecDialog(bool need)
-        {
-            throw new NotImplementedException();
-        }
-
-        public void setParamDic(Dictionary<String, Object> paramDic)
-        {
-            throw new NotImplementedException();
         }
 
         /// <summary>
@@ -848,54 +844,246 @@ namespace DrareLio
             Application.Exit();
         }
 
-        // ---- automatic distribution and the unattended run ----
+        // ---- automatic distribution ----
 
+        private void Form1_Shown(object sender, EventArgs e)
+        {
+            if (m_needAutoExecDialog)
+            {
+                new AutoExecDialog(this, true).Show();
+            }
+        }
+
+        private void buttonAutoExec_Click(object sender, EventArgs e)
+        {
+            new AutoExecDialog(this).Show();
+        }
+
+        private void buttonShortcut_Click(object sender, EventArgs e)
+        {
+            new SettingNameDialog(this, null).Show(this);
+        }
+
+        public void setNeedAutoExecDialog(bool need)
+        {
+            m_needAutoExecDialog = need;
+        }
+
+        public void setParamDic(Dictionary<String, Object> paramDic)
+        {
+            m_paramDic = paramDic;
+        }
+
+        /// <summary>
+        /// The switches that give this cart again through ParamUtil.parseParams.
+        /// </summary>
         public String[] getOptionParams()
         {
-            throw new NotImplementedException();
+            saveControlsToCart();
+            CartInfo cart = m_account.cartInfo;
+            List<String> options = new List<String>();
+            if (!LoginForm.isEmpty(cart.title)) options.Add("/t " + quote(cart.title));
+            foreach (DriveInfo drive in cart.driveInfoList)
+            {
+                String tags = drive.tagList == null ? "" : "_" + String.Join(",", drive.tagList);
+                options.Add("/id " + quote(drive.driveId + tags));
+            }
+            if (cart.saveType != null) options.Add("/s " + quote(cart.saveType));
+            if (cart.openDate != null) options.Add("/o " + quote(cart.openDateParam ?? fromMillis(cart.openDate).ToString(MsgUtil.DATEFORMAT_EXPDATETIME)));
+            if (cart.expireDate != null) options.Add("/exp " + quote(cart.expireDateParam ?? fromMillis(cart.expireDate).ToString(MsgUtil.DATEFORMAT_EXPDATETIME)));
+            if (!String.IsNullOrEmpty(cart.secureRoomPassword)) options.Add("/sp " + quote(cart.secureRoomPassword));
+            if (cart.permitGuest != null) options.Add("/g " + quote(cart.permitGuest));
+            if (cart.roomType != null) options.Add("/rt " + quote(cart.roomType));
+            if (cart.pageDate != null) options.Add("/pt " + quote(cart.pageDate));
+            options.Add("/m " + Convert.ToString("1".Equals(cart.coordinateMode)));
+            if (cart.presenterAutoRecStr != null) options.Add("/ar " + quote(cart.presenterAutoRecStr));
+            if (cart.useVoiceRecorder != null) options.Add("/ur " + quote(cart.useVoiceRecorder));
+            if (cart.useSendCommand != null) options.Add("/us " + quote(cart.useSendCommand));
+            foreach (UserInfo user in cart.userList)
+            {
+                if (user.userId != null && !user.isOwner(m_account))
+                {
+                    options.Add("/r " + quote(user.userId));
+                }
+            }
+            return options.ToArray();
+        }
+
+        private static String quote(String value)
+        {
+            return "\"" + value + "\"";
         }
 
         public bool isTimerEnabled()
         {
-            throw new NotImplementedException();
+            return m_autoExecTimer != null && m_autoExecTimer.Enabled;
         }
 
         public void stopAutoExecTimer()
         {
-            throw new NotImplementedException();
+            if (m_autoExecTimer != null)
+            {
+                m_autoExecTimer.Stop();
+                m_autoExecTimer = null;
+            }
         }
 
+        /// <summary>
+        /// Runs RoomStartTest on the folder every interval, for the automatic distribution dialog
+        /// that this window owns.
+        /// </summary>
         public void startAutoPublishTimer(String path, int minutes)
         {
-            throw new NotImplementedException();
+            stopAutoExecTimer();
+            m_autoExecTimer = new Timer();
+            m_autoExecTimer.Interval = minutes * 60 * 1000;
+            m_autoExecTimer.Tick += (sender, e) =>
+            {
+                AutoExecDialog dialog = OwnedForms.OfType<AutoExecDialog>().FirstOrDefault();
+                if (dialog != null)
+                {
+                    RoomStartTest(path, dialog);
+                }
+            };
+            m_autoExecTimer.Start();
         }
 
         public void setJobRunning(bool running)
         {
-            throw new NotImplementedException();
-        }
-
-        public void RoomStartTest(String path, AutoExecDialog dialog)
-        {
-            throw new NotImplementedException();
+            m_jobRunning = running;
         }
 
         public void addToIgnoreFiles(String path)
         {
-            throw new NotImplementedException();
+            m_ignoreFiles.Add(path);
         }
 
+        /// <summary>
+        /// Files that could not be moved out of the folder are taken up again at the next start.
+        /// </summary>
         public void restoreFiles()
         {
-            throw new NotImplementedException();
+            m_ignoreFiles.Clear();
         }
 
+        /// <summary>
+        /// Files that could not be read are tried again at the next start.
+        /// </summary>
         public void clearIoErrorFiles()
         {
-            throw new NotImplementedException();
+            m_ioErrorFiles.Clear();
         }
 
-        public static Task<Dictionary<String, Object>> getParams(
+        /// <summary>
+        /// One run of the automatic distribution: the folder's PDFs (and text and Office files when
+        /// the dialog says so) are uploaded and distributed with this window's cart, and each
+        /// file's result is handed to the dialog, which moves it into success/ or error/.
+        /// </summary>
+        public async void RoomStartTest(String path, AutoExecDialog dialog)
+        {
+            if (m_jobRunning)
+            {
+                return;
+            }
+            setJobRunning(true);
+            try
+            {
+                String[] suffixes = dialog.IfHandleOffice() ? new[] { ".pdf", ".txt", ".doc", ".docx", ".xls", ".xlsx", ".ppt", ".pptx" } : new[] { ".pdf" };
+                List<String> files = Directory.GetFiles(path)
+                    .Where(f => suffixes.Contains(Path.GetExtension(f).ToLower()) && !m_ignoreFiles.Contains(f) && !m_ioErrorFiles.Contains(f))
+                    .OrderBy(f => f).ToList();
+                if (files.Count == 0)
+                {
+                    dialog.updateStatusLabel(0, 0, -1);
+                    setJobRunning(false);
+                    return;
+                }
+                String jobId = dialog.setJobId(Convert.ToString(DateTime.UtcNow.GetHashCode()));
+                dialog.updateStatusLabel(files.Count, 5, -1);
+
+                saveControlsToCart();
+                CartInfo cart = m_account.cartInfo;
+                cart.fileSetList = new List<FileSetInfo>();
+                List<String[]> fileIdList = new List<String[]>();
+                foreach (String file in files)
+                {
+                    FileSetInfo fileSet = null;
+                    try
+                    {
+                        using (File.Open(file, FileMode.Open, FileAccess.Read, FileShare.None))
+                        {
+                        }
+                        fileSet = await uploadFile(m_account, file, true);
+                    }
+                    catch (IOException e)
+                    {
+                        MsgUtil.printStackTrace(e, "[Form1#RoomStartTest]");
+                        m_ioErrorFiles.Add(file);
+                        continue;
+                    }
+                    fileIdList.Add(new String[] { fileSet == null ? null : fileSet.fileList[0].fileId, file });
+                    if (fileSet != null)
+                    {
+                        cart.fileSetList.Add(fileSet);
+                    }
+                }
+                dialog.setFileIdList(fileIdList);
+                dialog.setAccountInfo(m_account);
+
+                String[] convertIds = cart.fileSetList.Count == 0 ? new String[0] : await startDistribution(m_account, true);
+                if (convertIds == null)
+                {
+                    dialog.updateStatusLabel(-1, 0, -1);
+                    setJobRunning(false);
+                    return;
+                }
+                dialog.setConvertIds(convertIds);
+                int converted = 0;
+                for (int i = 0; i < fileIdList.Count; i++)
+                {
+                    int status = -1;
+                    if (fileIdList[i][0] != null)
+                    {
+                        status = await waitRoomStatus(m_account, convertIds[converted++], () => dialog.isRightJob(jobId));
+                    }
+                    if (!dialog.isRightJob(jobId))
+                    {
+                        return;
+                    }
+                    dialog.updateStatusLabel(fileIdList.Count, status == 4 || status == -1 ? status : -2, i);
+                }
+                setJobRunning(false);
+            }
+            catch (Exception e)
+            {
+                MsgUtil.printStackTrace(e, "[Form1#RoomStartTest]");
+                dialog.updateStatusLabel(-1, 0, -1);
+                setJobRunning(false);
+            }
+        }
+
+        /// <summary>
+        /// Polls the distribution's status until its conversion ends, or until goOn says to stop.
+        /// </summary>
+        internal static async Task<int> waitRoomStatus(AccountInfo account, String convertId, Func<bool> goOn)
+        {
+            int status = await StatusDlg.getRoomStatus(account, convertId, null);
+            while (status >= 0 && status <= 3 && goOn())
+            {
+                await Task.Delay(2000);
+                status = await StatusDlg.getRoomStatus(account, convertId, null);
+            }
+            return status;
+        }
+
+        // ---- the unattended run ----
+
+        /// <summary>
+        /// Applies the start parameters to the account's cart, checks the data files, turns them
+        /// into PDF and uploads them: "fileList" holds {fileId, fileName, path} for each, or
+        /// "errorKey" says why the files were refused.
+        /// </summary>
+        public static async Task<Dictionary<String, Object>> getParams(
             AccountInfo account,
             String title,
             List<String> driveName,
@@ -916,17 +1104,133 @@ namespace DrareLio
             String pageDate,
             Boolean quiet)
         {
-            throw new NotImplementedException();
+            Dictionary<String, Object> map = new Dictionary<String, Object>();
+            if (account.cartInfo == null)
+            {
+                account.cartInfo = new CartInfo();
+            }
+            if (account.cartInfo.userList == null)
+            {
+                account.cartInfo.userList = new List<UserInfo>();
+            }
+            applyParams(account, title, saveType, openDate, sharePassword, permitGuest, roomType, userList, multiNote, expireDate, autoRecorder, useRecorder, useSend, pageDate);
+            if ((driveName != null && driveName.Count > 0) || (driveId != null && driveId.Count > 0))
+            {
+                account.cartInfo.driveInfoList = drivesOfParams(account, driveName, driveId, tagList);
+            }
+            if (filePath == null)
+            {
+                filePath = new List<String>();
+            }
+            if (filePath.Count > LoginForm.FILE_MAX_COUNT)
+            {
+                map["errorKey"] = LoginForm.ERR_KEY_FILE_MAX_COUNT;
+                return map;
+            }
+            List<String> files = new List<String>();
+            foreach (String path in filePath)
+            {
+                if (!File.Exists(path))
+                {
+                    showMessage(String.Format(MsgUtil.FMT_MSG_FILE_NOT_FOUND, path), quiet);
+                    continue;
+                }
+                String errorKey = getFileErrorKey(path, account);
+                if (LoginForm.ERR_KEY_FILE_MAX_SIZE.Equals(errorKey))
+                {
+                    map["errorKey"] = errorKey;
+                    return map;
+                }
+                if (errorKey != null)
+                {
+                    showMessage(String.Format(MsgUtil.FMT_MSG_UNSUPPORTED_FILEFORMAT, Path.GetFileName(path)), quiet);
+                    continue;
+                }
+                files.Add(path);
+            }
+            List<String[]> fileList = new List<String[]>();
+            foreach (String path in files)
+            {
+                FileSetInfo fileSet = await uploadFile(account, path, quiet);
+                if (fileSet != null)
+                {
+                    fileList.Add(new String[] { fileSet.fileList[0].fileId, fileSet.fileList[0].fileName, path });
+                }
+            }
+            map["fileList"] = fileList;
+            return map;
         }
 
+        /// <summary>
+        /// The server's version is one that the distribution supports.
+        /// </summary>
         public static bool checkServerVersion(AccountInfo account)
         {
-            throw new NotImplementedException();
+            return account.companyVersion > 3;
         }
 
-        public static void RoomStartNoDisp(AccountInfo account, ProgressDlg dlg, bool quiet)
+        /// <summary>
+        /// Starts the distribution of the account's cart without the main window and follows it
+        /// to its end: quiet, each file's result goes to the console and the process exits with 0
+        /// when every file was distributed; otherwise StatusDlg shows it, and hiding it ends the
+        /// program.
+        /// </summary>
+        public static async void RoomStartNoDisp(AccountInfo account, ProgressDlg dlg, bool quiet)
         {
-            throw new NotImplementedException();
+            String[] convertIds = null;
+            try
+            {
+                convertIds = await startDistribution(account, quiet);
+            }
+            catch (Exception e)
+            {
+                if (quiet)
+                {
+                    MsgUtil.outMessageAndExit(e, MsgUtil.ERR_NO_ROOMSTART);
+                    MsgUtil.exitProcess(1);
+                }
+                dlg.Close();
+                MsgUtil.showErrorMessage(e, MsgUtil.ERR_NO_ROOMSTART);
+                Application.Exit();
+                return;
+            }
+            Properties.Settings.Default.cartLock = false;
+            LoginForm.saveConfig();
+            if (convertIds == null)
+            {
+                if (quiet)
+                {
+                    MsgUtil.outMessageAndExit(null);
+                    MsgUtil.exitProcess(1);
+                }
+                dlg.Close();
+                Application.Exit();
+                return;
+            }
+            String[] fileNames = account.cartInfo.fileSetList.Select(f => f.fileSetName).ToArray();
+            if (quiet)
+            {
+                bool distributed = true;
+                for (int i = 0; i < convertIds.Length; i++)
+                {
+                    int status = await waitRoomStatus(account, convertIds[i], () => true);
+                    distributed = distributed && status == 4;
+                    Console.Out.WriteLine(fileNames[i] + " : " + (MsgUtil.dicStatus.ContainsKey(status) ? MsgUtil.dicStatus[status] : MsgUtil.dicStatus[-1]));
+                }
+                MsgUtil.outMessageAndExit(null);
+                MsgUtil.exitProcess(distributed ? 0u : 1u);
+                return;
+            }
+            dlg.Close();
+            StatusDlg statusDlg = new StatusDlg(fileNames, convertIds, account);
+            statusDlg.VisibleChanged += (sender, e) =>
+            {
+                if (!statusDlg.Visible)
+                {
+                    Application.Exit();
+                }
+            };
+            statusDlg.Show();
         }
     }
 }
