@@ -641,7 +641,7 @@ namespace DrareLio
 
         private void buttonAddUser_Click(object sender, EventArgs e)
         {
-            new AddUserDialog(this).ShowDialog();
+            new AddUserDialog(this).Show(this);
         }
 
         private static String getUserKey(UserInfo user)

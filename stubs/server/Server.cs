@@ -156,6 +156,8 @@ namespace StubServer
                     };
                 case "getDriveUsers":
                     return driveUsers(session, get(form, "driveId"));
+                case "getUserAndGroupList":
+                    return userAndGroupList(session.Company);
                 case "updateCart":
                     return updateCart(session, JObject.Parse(get(form, "cartInfo")));
                 case "roomStart":
@@ -496,6 +498,43 @@ namespace StubServer
                 }
             }
             return new JObject { ["result"] = true, ["userList"] = users };
+        }
+
+        /// <summary>The company's users, with their group's name and tag, and its group tree.</summary>
+        private JObject userAndGroupList(JObject company)
+        {
+            JArray users = new JArray();
+            foreach (JObject user in company["users"])
+            {
+                JObject group = company["groups"].OfType<JObject>().FirstOrDefault(g => (string)g["groupId"] == (string)user["groupId"]);
+                users.Add(new JObject
+                {
+                    ["userId"] = user["userId"],
+                    ["userName"] = user["userName"],
+                    ["loginName"] = user["loginName"],
+                    ["email"] = user["email"],
+                    ["userType"] = "user",
+                    ["groupId"] = user["groupId"],
+                    ["groupStr"] = group?["groupName"],
+                    ["groupTag"] = user["groupTag"]
+                });
+            }
+            return new JObject { ["result"] = true, ["groupList"] = groupTree(company, null), ["userList"] = users };
+        }
+
+        private static JArray groupTree(JObject company, string parentId)
+        {
+            JArray list = new JArray();
+            foreach (JObject group in company["groups"].OfType<JObject>().Where(g => (string)g["parentId"] == parentId))
+            {
+                list.Add(new JObject
+                {
+                    ["groupId"] = group["groupId"],
+                    ["groupName"] = group["groupName"],
+                    ["children"] = groupTree(company, (string)group["groupId"])
+                });
+            }
+            return list;
         }
 
         // ---- files and distributions ----
