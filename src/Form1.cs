@@ -831,7 +831,9 @@ namespace DrareLio
 
         public void showLoginDialog()
         {
-            new LoginForm(this, m_account, true).ShowDialog();
+            LoginForm loginForm = new LoginForm(this, m_account, true);
+            loginForm.copyParamDic(m_paramDic);
+            loginForm.ShowDialog();
         }
 
         private void buttonClose_Click(object sender, EventArgs e)

@@ -27,6 +27,8 @@ namespace StubServer
         private readonly Dictionary<string, int> m_failures = new Dictionary<string, int>();
         private readonly Dictionary<string, Upload> m_uploads = new Dictionary<string, Upload>();
         private readonly Dictionary<string, Room> m_rooms = new Dictionary<string, Room>();
+        private readonly Dictionary<string, Token> m_signInKeys = new Dictionary<string, Token>();
+        private readonly string m_mailDir;
         private int m_nextId = 1;
 
         public string BaseUrl { get; private set; }
@@ -37,8 +39,12 @@ namespace StubServer
         /// <summary>How long an access token stays valid; a refresh token lasts 30 days.</summary>
         public TimeSpan AccessTokenLifetime { get; set; } = TimeSpan.FromHours(1);
 
-        public Server(int port, string seedJson)
+        /// <summary>
+        /// mailDir is where the server "sends" mail: each mail is written there as a file.
+        /// </summary>
+        public Server(int port, string seedJson, string mailDir)
         {
+            m_mailDir = mailDir;
             BaseUrl = "http://127.0.0.1:" + port + "/";
             m_companies = (JArray)JObject.Parse(seedJson)["companies"];
             m_listener.Prefixes.Add(BaseUrl);
@@ -80,9 +86,18 @@ namespace StubServer
                 JObject reply;
                 lock (m_lock)
                 {
+                    if (path.EndsWith("/sso/signin"))
+                    {
+                        signIn(context);
+                        return;
+                    }
                     if (path.EndsWith("/mpsroot/RequestServlet"))
                     {
                         reply = rootRequest(context.Request.QueryString["coLoginId"]);
+                    }
+                    else if (path.EndsWith("/sso/idpinfo"))
+                    {
+                        reply = idpInfo(get(readForm(context.Request), "coLoginId"));
                     }
                     else if (path.EndsWith("/brasaroCloudWeb/Account/exec"))
                     {
@@ -134,6 +149,10 @@ namespace StubServer
             {
                 return companyInfo(get(form, "coLoginId"));
             }
+            if (command == "sendResetPasswordMail")
+            {
+                return sendResetPasswordMail(get(form, "coLoginId"), get(form, "loginName"), get(form, "mailAddress"));
+            }
             Session session = findSession(context.Request);
             if (session == null)
             {
@@ -141,6 +160,8 @@ namespace StubServer
             }
             switch (command)
             {
+                case "changePassword":
+                    return changePassword(session.User, get(form, "currentPassword"), get(form, "newPassword"));
                 case "getAccountInfo":
                     return new JObject { ["result"] = true, ["userName"] = session.User["userName"] };
                 case "checkDriveFolders":
@@ -186,7 +207,13 @@ namespace StubServer
             string key = get(form, "key");
             if (key != null)
             {
-                return error("166");
+                // A sign-in key is good for one login.
+                user = tokenUser(m_signInKeys, key, company);
+                m_signInKeys.Remove(key);
+                if (user == null)
+                {
+                    return error("166");
+                }
             }
             else if (refreshToken != null)
             {
@@ -310,6 +337,125 @@ namespace StubServer
                 ["companyName"] = company["companyName"],
                 ["companyVersion"] = company["companyVersion"]
             };
+        }
+
+        // ---- passwords and sign-in ----
+
+        private JObject sendResetPasswordMail(string coLoginId, string loginName, string mailAddress)
+        {
+            JObject company = findCompany(coLoginId);
+            if (company == null)
+            {
+                return error("203");
+            }
+            JObject user = findUser(company, loginName);
+            if (user == null)
+            {
+                return error("223");
+            }
+            if (string.IsNullOrEmpty((string)user["email"]))
+            {
+                return error("238");
+            }
+            if (!string.Equals((string)user["email"], mailAddress, StringComparison.OrdinalIgnoreCase))
+            {
+                return error("240");
+            }
+            try
+            {
+                Directory.CreateDirectory(m_mailDir);
+                string resetKey = Guid.NewGuid().ToString("N");
+                File.WriteAllText(Path.Combine(m_mailDir, DateTime.UtcNow.ToString("yyyyMMddHHmmssfff") + "-" + (string)user["loginName"] + ".eml"),
+                    "To: " + (string)user["email"] + "\r\nSubject: パスワード変更の手続き\r\n\r\n" +
+                    (string)user["userName"] + " 様\r\n\r\n24時間以内に次のURLからパスワードを変更してください。\r\n" +
+                    BaseUrl + "resetPassword?key=" + resetKey + "\r\n", Encoding.UTF8);
+            }
+            catch (IOException)
+            {
+                return error("239");
+            }
+            return new JObject { ["result"] = true };
+        }
+
+        /// <summary>
+        /// A password of 8 to 64 characters with three of upper case, lower case, digits and
+        /// symbols, other than the current one.
+        /// </summary>
+        private JObject changePassword(JObject user, string currentPassword, string newPassword)
+        {
+            if (currentPassword != (string)user["password"])
+            {
+                return error("213");
+            }
+            string password = newPassword ?? "";
+            int kinds = new[] { password.Any(char.IsUpper), password.Any(char.IsLower), password.Any(char.IsDigit), password.Any(c => !char.IsLetterOrDigit(c)) }.Count(k => k);
+            if (password.Length < 8 || password.Length > 64 || kinds < 3)
+            {
+                return error("256");
+            }
+            if (password == currentPassword)
+            {
+                return error("258");
+            }
+            user["password"] = password;
+            user["isPassExpired"] = false;
+            user["forcePasswordChange"] = false;
+            return new JObject { ["result"] = true };
+        }
+
+        /// <summary>
+        /// Where a company that signs in with another service sends its users, and where that
+        /// service sends them back with a key.
+        /// </summary>
+        private JObject idpInfo(string coLoginId)
+        {
+            JObject company = findCompany(coLoginId);
+            if (company == null)
+            {
+                return new JObject { ["errorCode"] = 270 };
+            }
+            if (!(bool)(company["sso"] ?? false))
+            {
+                return new JObject { ["errorCode"] = 271 };
+            }
+            return new JObject
+            {
+                ["errorCode"] = 0,
+                ["idpURL"] = BaseUrl + "sso/signin?coLoginId=" + Uri.EscapeDataString(coLoginId),
+                ["brasaro_service_server_url"] = BaseUrl + "sso/callback"
+            };
+        }
+
+        /// <summary>
+        /// A plain stand-in for the other service's sign-in page: a form for the login name and
+        /// password that, when they are right, redirects to the service URL with a one-time key.
+        /// </summary>
+        private void signIn(HttpListenerContext context)
+        {
+            string coLoginId = context.Request.QueryString["coLoginId"];
+            JObject company = findCompany(coLoginId);
+            string message = "";
+            if (company != null && context.Request.HttpMethod == "POST")
+            {
+                Dictionary<string, string> form = readForm(context.Request);
+                JObject user = findUser(company, get(form, "loginName"));
+                if (user != null && get(form, "password") == (string)user["password"])
+                {
+                    string key = Guid.NewGuid().ToString("N");
+                    m_signInKeys[key] = new Token { Company = company, User = user, Expires = DateTime.UtcNow.AddMinutes(5) };
+                    context.Response.Redirect(BaseUrl + "sso/callback?key=" + key);
+                    context.Response.Close();
+                    return;
+                }
+                message = "<p>ログイン名またはパスワードが違います。</p>";
+            }
+            string page = "<html><body><form method=\"post\">" + message +
+                "<input name=\"loginName\"><input name=\"password\" type=\"password\"><button>Sign in</button></form></body></html>";
+            byte[] body = Encoding.UTF8.GetBytes(page);
+            context.Response.ContentType = "text/html; charset=utf-8";
+            context.Response.StatusCode = company == null ? 404 : 200;
+            context.Response.OutputStream.Write(body, 0, body.Length);
+            context.Response.Close();
         }
 
         // ---- drives and folders ----

@@ -17,6 +17,8 @@ namespace DrareLio.Tests
     {
         public StubServer.Server Server { get; private set; }
 
+        public string MailDir { get; private set; }
+
         public ServerFixture()
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
@@ -24,7 +26,8 @@ namespace DrareLio.Tests
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             string seed = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "seed.json"));
-            Server = new StubServer.Server(port, seed);
+            MailDir = Path.Combine(Path.GetTempPath(), "drarelio-mail-" + port);
+            Server = new StubServer.Server(port, seed, MailDir);
             Server.Start();
             Properties.Settings.Default.rootUri = Server.BaseUrl;
             LoginForm.clearLoginInfo();
