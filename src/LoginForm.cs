@@ -1515,7 +1515,7 @@ namespace DrareLio
                 if (!resultMap["result"].ToLower().Equals("true") && resultMap["errorCode"].Equals("205"))
                 {
                     AccountInfo _account = await autoReLogin();
-                    if (_account != null && !isEmpty(_account.errorCode) && !(_account.errorCode.Equals("165") || _account.errorCode.Equals("166")))
+                    if (_account != null && isEmpty(_account.errorCode))
                     {
                         account.copyAccount(_account);
                         httpResult = await HttpUtil.postMultiPart(imagebytearraystring, filename, account.getCookies(), account.getSecureToken());

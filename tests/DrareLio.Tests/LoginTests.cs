@@ -95,6 +95,14 @@ namespace DrareLio.Tests
             IDictionary<string, object> reply = JsonConvert.DeserializeObject<IDictionary<string, object>>(await result.httpResponseMessage.Content.ReadAsStringAsync());
             Assert.Equal(true, reply["result"]);
             Assert.Equal("鈴木 一郎", reply["userName"]);
+
+            // An upload after the session expired logs in again too.
+            m_server.SessionLifetime = TimeSpan.Zero;
+            account = await login("school7", "suzuki", "Suzuki#2026", null, null);
+            m_server.SessionLifetime = TimeSpan.FromHours(1);
+            result = await LoginForm.postMultiPartWithReLogin(System.Text.Encoding.ASCII.GetBytes("%PDF-1.4"), "a.pdf", account);
+            IDictionary<string, string> upload = JsonConvert.DeserializeObject<IDictionary<string, string>>(await result.httpResponseMessage.Content.ReadAsStringAsync());
+            Assert.Equal("true", upload["result"].ToLower());
         }
     }
 }
