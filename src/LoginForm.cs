@@ -777,7 +777,7 @@ namespace DrareLio
                 this.Hide();
                 if (!reLoginMode)
                 {
-                    m_form1.ShowDialog();
+                    m_form1.Show();
                 }
 
             }
@@ -982,7 +982,7 @@ namespace DrareLio
                         MessageBox.Show(errMsg);
                         Form1 form1 = new Form1(accountInfo);
                         dlg.Hide();
-                        form1.ShowDialog();
+                        form1.Show();
                     }
                     else
                     {
@@ -1025,7 +1025,7 @@ namespace DrareLio
                                 form1.hasFileParams(true);
                                 form1.hasTitleParam(!isEmpty(title));
                                 dlg.Hide();
-                                form1.ShowDialog();
+                                form1.Show();
                                 return;
                             }
                         }
@@ -1053,7 +1053,7 @@ namespace DrareLio
                         form1.hasFileParams(true);
                         form1.hasTitleParam(!isEmpty(title));
                         dlg.Hide();
-                        form1.ShowDialog();
+                        form1.Show();
                     }
                     else
                     {
@@ -1140,7 +1140,7 @@ namespace DrareLio
                                         form1.hasFileParams(true);
                                         form1.hasTitleParam(!isEmpty(title));
                                         dlg.Hide();
-                                        form1.ShowDialog();
+                                        form1.Show();
                                         form1.setExpireDate(accountInfo.cartInfo.expireDate);
                                     }
                                     else
@@ -1180,7 +1180,7 @@ namespace DrareLio
                                             form1.hasFileParams(true);
                                             form1.hasTitleParam(!isEmpty(title));
                                             dlg.Hide();
-                                            form1.ShowDialog();
+                                            form1.Show();
                                         }
                                         else
                                         {

@@ -118,6 +118,26 @@ namespace DrareLio.Tests
         }
 
         [Fact]
+        public void aPasswordLoginOpensTheMainWindowModeless()
+        {
+            Ui.Run(async ui =>
+            {
+                LoginForm login = loginForm();
+                login.Show();
+                type(login, "companyId", "school7");
+                type(login, "loginName", "tanaka");
+                type(login, "passwd", "Tanaka#2026");
+                ((Button)login.Controls.Find("btnLogin", true)[0]).PerformClick();
+                await Ui.until(() => Task.FromResult(Application.OpenForms.OfType<Form1>().Any(f => f.Visible)));
+                Form1 main = Application.OpenForms.OfType<Form1>().Single(f => f.Visible);
+                // Under a modal main window, Mono gives a window opened after a message box no keys.
+                Assert.False(main.Modal);
+                Assert.False(login.Visible);
+                main.Hide();
+            });
+        }
+
+        [Fact]
         public void theProxyCredentialsAreKeptAsHttpUtilReadsThem()
         {
             Ui.Run(ui =>
