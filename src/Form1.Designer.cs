@@ -105,7 +105,7 @@ namespace DrareLio
             this.groupBox1.Controls.Add(this.panel2);
             this.groupBox1.Name = "groupBox1";
             this.groupBox1.Location = new System.Drawing.Point(20, 75);
-            this.groupBox1.Size = new System.Drawing.Size(600, 150);
+            this.groupBox1.Size = new System.Drawing.Size(600, 175);
             this.groupBox1.TabIndex = 3;
             this.groupBox1.TabStop = false;
             this.groupBox1.Text = "配布先";
@@ -176,7 +176,7 @@ namespace DrareLio
             this.groupBoxFiles.Controls.Add(this.buttonAddFile);
             this.groupBoxFiles.Controls.Add(this.buttonRemoveFile);
             this.groupBoxFiles.Name = "groupBoxFiles";
-            this.groupBoxFiles.Location = new System.Drawing.Point(20, 235);
+            this.groupBoxFiles.Location = new System.Drawing.Point(20, 260);
             this.groupBoxFiles.Size = new System.Drawing.Size(600, 130);
             this.groupBoxFiles.TabIndex = 4;
             this.groupBoxFiles.TabStop = false;
@@ -232,7 +232,7 @@ namespace DrareLio
             this.groupBoxOptions.Controls.Add(this.checkMultiNote);
             this.groupBoxOptions.Controls.Add(this.buttonCommandSetting);
             this.groupBoxOptions.Name = "groupBoxOptions";
-            this.groupBoxOptions.Location = new System.Drawing.Point(20, 375);
+            this.groupBoxOptions.Location = new System.Drawing.Point(20, 400);
             this.groupBoxOptions.Size = new System.Drawing.Size(600, 175);
             this.groupBoxOptions.TabIndex = 5;
             this.groupBoxOptions.TabStop = false;
@@ -375,7 +375,7 @@ namespace DrareLio
             this.groupBoxUsers.Controls.Add(this.panelUsers);
             this.groupBoxUsers.Controls.Add(this.buttonAddUser);
             this.groupBoxUsers.Name = "groupBoxUsers";
-            this.groupBoxUsers.Location = new System.Drawing.Point(20, 560);
+            this.groupBoxUsers.Location = new System.Drawing.Point(20, 585);
             this.groupBoxUsers.Size = new System.Drawing.Size(600, 140);
             this.groupBoxUsers.TabIndex = 6;
             this.groupBoxUsers.TabStop = false;
@@ -407,7 +407,7 @@ namespace DrareLio
             // 
             this.buttonAutoExec.Name = "buttonAutoExec";
             this.buttonAutoExec.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.buttonAutoExec.Location = new System.Drawing.Point(20, 712);
+            this.buttonAutoExec.Location = new System.Drawing.Point(20, 737);
             this.buttonAutoExec.Size = new System.Drawing.Size(105, 29);
             this.buttonAutoExec.TabIndex = 9;
             this.buttonAutoExec.Text = "自動配布";
@@ -418,7 +418,7 @@ namespace DrareLio
             // 
             this.buttonShortcut.Name = "buttonShortcut";
             this.buttonShortcut.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.buttonShortcut.Location = new System.Drawing.Point(135, 712);
+            this.buttonShortcut.Location = new System.Drawing.Point(135, 737);
             this.buttonShortcut.Size = new System.Drawing.Size(135, 29);
             this.buttonShortcut.TabIndex = 10;
             this.buttonShortcut.Text = "ショートカット作成";
@@ -429,7 +429,7 @@ namespace DrareLio
             // 
             this.buttonDistribute.Name = "buttonDistribute";
             this.buttonDistribute.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.buttonDistribute.Location = new System.Drawing.Point(400, 712);
+            this.buttonDistribute.Location = new System.Drawing.Point(400, 737);
             this.buttonDistribute.Size = new System.Drawing.Size(105, 29);
             this.buttonDistribute.TabIndex = 7;
             this.buttonDistribute.Text = "配布";
@@ -440,7 +440,7 @@ namespace DrareLio
             // 
             this.buttonClose.Name = "buttonClose";
             this.buttonClose.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.buttonClose.Location = new System.Drawing.Point(515, 712);
+            this.buttonClose.Location = new System.Drawing.Point(515, 737);
             this.buttonClose.Size = new System.Drawing.Size(105, 29);
             this.buttonClose.TabIndex = 8;
             this.buttonClose.Text = "閉じる";
@@ -451,7 +451,7 @@ namespace DrareLio
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(7F, 15F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(640, 755);
+            this.ClientSize = new System.Drawing.Size(640, 780);
             this.Controls.Add(this.buttonClose);
             this.Controls.Add(this.buttonDistribute);
             this.Controls.Add(this.buttonShortcut);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -54,6 +55,26 @@ namespace DrareLio.Tests
                 form.btnRemoveDrive_Click(close, EventArgs.Empty);
                 Assert.Equal(new[] { "s-61" }, form.getAccount().cartInfo.driveInfoList.Select(d => d.driveId));
                 Assert.Equal(new[] { "s-61" }, rows(form).Select(r => r.getDriveId()));
+            });
+        }
+
+        [Fact]
+        public void threeDestinationRowsShowWholeAndAFourthScrolls()
+        {
+            Ui.Run(async ui =>
+            {
+                Form1 form = await openMainWindow("school7", "yamada", "Yamada#2026");
+                Panel list = form.getDriveScrollPanel();
+                Rectangle box = form.getGroupBox1().DisplayRectangle;
+                await form.setSelectDrive("s-71", new List<string> { "国語", "第1回" });
+                await form.setSelectDrive("p-u701", null);
+                await form.setSelectDrive("td-11", new List<string> { "宿題" });
+                Assert.All(rows(form), r => Assert.True(r.Bottom <= list.Height));
+                Assert.True(list.Bottom <= box.Bottom);
+
+                await form.setSelectDrive("td-all", null);
+                Assert.True(rows(form)[3].Bottom > list.Height);
+                Assert.True(list.Bottom <= box.Bottom);
             });
         }
 
