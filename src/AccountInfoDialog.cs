@@ -33,13 +33,13 @@ namespace DrareLio
         private void btnChangeAccount_Click(object sender, EventArgs e)
         {
             this.Hide();
-            new LoginForm(m_form1, m_account).ShowDialog();
+            new LoginForm(m_form1, m_account).Show();
         }
 
         private void lblChangeAccount_Click(object sender, EventArgs e)
         {
             this.Hide();
-            new LoginForm(m_form1, m_account).ShowDialog();
+            new LoginForm(m_form1, m_account).Show();
         }
 
         private void AccountInfoDialog_Shown(object sender, EventArgs e)

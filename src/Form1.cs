@@ -833,7 +833,7 @@ namespace DrareLio
         {
             LoginForm loginForm = new LoginForm(this, m_account, true);
             loginForm.copyParamDic(m_paramDic);
-            loginForm.ShowDialog();
+            loginForm.Show();
         }
 
         private void buttonClose_Click(object sender, EventArgs e)

@@ -138,6 +138,33 @@ namespace DrareLio.Tests
         }
 
         [Fact]
+        public void changingTheAccountKeepsTheProgramRunningWithTheNewMainWindow()
+        {
+            Ui.Run(async ui =>
+            {
+                Form1 main = new Form1(await login("school7", "yamada", "Yamada#2026"));
+                main.Show();
+                AccountInfoDialog info = new AccountInfoDialog(main.getAccount(), main);
+                info.Show(main);
+                Button change = (Button)info.Controls.Find("btnChangeAccount", true)[0];
+                // Posted, so that a login form shown modally does not hold up this test.
+                info.BeginInvoke((Action)change.PerformClick);
+                await Ui.until(() => Task.FromResult(Application.OpenForms.OfType<LoginForm>().Any(f => f.Visible)));
+                LoginForm form = Application.OpenForms.OfType<LoginForm>().Single(f => f.Visible);
+                type(form, "loginName", "suzuki");
+                type(form, "passwd", "Suzuki#2026");
+                ((Button)form.Controls.Find("btnLogin", true)[0]).PerformClick();
+                await Ui.until(() => Task.FromResult(!form.Visible));
+                await Task.Delay(1000);
+                // Application.Exit would have closed every form.
+                Assert.False(main.IsDisposed);
+                Form1 next = Assert.Single(Application.OpenForms.OfType<Form1>(), f => f.Visible);
+                Assert.Equal("u702", next.getAccount().userId);
+                next.Hide();
+            });
+        }
+
+        [Fact]
         public void theProxyCredentialsAreKeptAsHttpUtilReadsThem()
         {
             Ui.Run(ui =>
