@@ -155,7 +155,6 @@ namespace DrareLio.Tests
                 type(form, "passwd", "Suzuki#2026");
                 ((Button)form.Controls.Find("btnLogin", true)[0]).PerformClick();
                 await Ui.until(() => Task.FromResult(!form.Visible));
-                await Task.Delay(1000);
                 // Application.Exit would have closed every form.
                 Assert.False(main.IsDisposed);
                 Form1 next = Assert.Single(Application.OpenForms.OfType<Form1>(), f => f.Visible);
