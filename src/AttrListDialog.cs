@@ -81,6 +81,11 @@ namespace DrareLio
         private void updateList(List<String> targetList)
         {
 
+            // The old rows are disposed, not only removed, so their window handles are freed.
+            foreach (Control oldRow in groupListTable.Controls.Cast<Control>().ToList())
+            {
+                oldRow.Dispose();
+            }
             groupListTable.Controls.Clear();
             // Shows at most ADD_MAX rows from m_offset. For example, 350 matches with offset 0
             // show items 0 to 199.
@@ -200,10 +205,12 @@ namespace DrareLio
                 labelPlaceHolder.Show();
             }
 
-            // Changes made within 800 ms of the last applied search schedule no check. Otherwise a
-            // check runs 800 ms later against whatever text is there then.
-            if ((DateTime.Now - lastSearch).TotalMilliseconds < 800)
+            // A check runs 800 ms later against whatever text is there then. A change within 800 ms
+            // of the last applied search waits out the rest of those 800 ms first.
+            double sinceSearch = (DateTime.Now - lastSearch).TotalMilliseconds;
+            if (sinceSearch < 800)
             {
+                DelayAsync(1600 - (int)sinceSearch);
                 return;
             }
             DelayAsync(800);

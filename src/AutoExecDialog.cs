@@ -211,7 +211,7 @@ namespace DrareLio
                 //実行状態
                 updateStatusLabel(0, 0,-1);
 
-                btnStart.Text = MsgUtil.STR_STATUS_CANCELED;
+                btnStart.Text = MsgUtil.STR_CAPTION_CANCEL;
                 btnStart.ForeColor = System.Drawing.Color.Red;
 
 
@@ -883,7 +883,9 @@ namespace DrareLio
                 {
                     savedAutoStart = (Boolean)obj["autoStart"];
                 }
-                if (status > 0)
+                // A restore while the run is waiting or running keeps it going; a start here
+                // would cancel it.
+                if (status > 0 && mode != MODE_WAITING && mode != MODE_RUNNING)
                 {
                     if (savedAutoStart)
                     {

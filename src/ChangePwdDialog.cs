@@ -103,7 +103,7 @@ namespace DrareLio
             // The stored password of the next automatic login follows the change.
             if (!LoginForm.isEmpty(Properties.Settings.Default.pwd))
             {
-                Properties.Settings.Default.pwd = MsgUtil.toBase64(newPasswd.Text);
+                Properties.Settings.Default.pwd = MsgUtil.toProtectedBase64(newPasswd.Text);
                 LoginForm.saveConfig();
             }
             return MsgUtil.MSG_HANGE_PASSWORD_SUCCESS;

@@ -196,8 +196,8 @@ namespace DrareLio
         {
           try
           {
-            // Passes true for SaveChanges, so the source file is saved on close.
-            workbook.Close(true);
+            // Passes false for SaveChanges, so the source file is only read.
+            workbook.Close(false);
           }
           catch { }
         }

@@ -84,14 +84,18 @@ namespace DrareLio {
         }
 
         private void updateList(List<UserData> targetList) {
+            // The old rows are disposed, not only removed, so their window handles are freed.
+            foreach (Control oldRow in groupListTable.Controls.Cast<Control>().ToList()) {
+                oldRow.Dispose();
+            }
             groupListTable.Controls.Clear();
-            // The 200-item window is cut from targetList before the parent filter, so fewer than
-            // 200 rows may appear.
-            int end = Math.Min(m_offset + ADD_MAX, targetList.Count);
+            // The whole list is scanned, and at most 200 rows that pass the parent filter are
+            // shown.
+            int end = targetList.Count;
 
             int index = 0;
-            for (int i = m_offset; i < end; i++) {
-                UserData user = targetList.ElementAt(i).clone();
+            for (int i = m_offset; i < end && index < ADD_MAX; i++) {
+                UserData user = targetList.ElementAt(i);
                 if (m_selectedGroupId == null) {
                     // A null or "-1" parent marks a top-level group.
                     if (user.getParentId() != null && !user.getParentId().Equals("-1")) {
@@ -102,6 +106,7 @@ namespace DrareLio {
                         continue;
                     }
                 }
+                user = user.clone();
                 user.labelName.Click += new EventHandler(this.selectGroup);
                 user.labelName.MouseEnter += new EventHandler(this.userLabel_MouseHover);
                 user.labelName.MouseLeave += new EventHandler(this.userLabel_MouseLeave);
@@ -288,9 +293,11 @@ namespace DrareLio {
             } else {
                 labelPlaceHolder.Hide();
             }
-            // Within 800 ms of the last applied search nothing is scheduled. A later keystroke is
-            // needed to trigger a check.
-            if ((DateTime.Now - lastSearch).TotalMilliseconds < 800) {
+            // A check runs 800 ms later. A change within 800 ms of the last applied search waits
+            // out the rest of those 800 ms first.
+            double sinceSearch = (DateTime.Now - lastSearch).TotalMilliseconds;
+            if (sinceSearch < 800) {
+                DelayAsync(1600 - (int)sinceSearch);
                 return;
             }
             DelayAsync(800);

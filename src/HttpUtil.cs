@@ -31,8 +31,7 @@ namespace DrareLio
 
         /// <summary>
         /// Asks the root servlet where the company's server lives by sending the login ID as a GET
-        /// query. The ID is appended without URL encoding, so characters like '&amp;' or '#' change
-        /// the query.
+        /// query. The ID is URL encoded, so characters like '&amp;' or '#' stay in the ID.
         /// </summary>
         public async static System.Threading.Tasks.Task<HttpResult> rootRequestAsync(string coLoginID)
         {
@@ -51,7 +50,7 @@ namespace DrareLio
             }
             catch (Exception e) { httpClient = new HttpClient(); }
 
-            string uri = rootRequestUri + "?coLoginId=" + coLoginID;
+            string uri = rootRequestUri + "?coLoginId=" + Uri.EscapeDataString(coLoginID);
             var httpResponseMessage =  await httpClient.GetAsync(uri);
 
             var result = new HttpResult()

@@ -302,7 +302,7 @@ namespace DrareLio
         {
             Properties.Settings.Default.companyId = MsgUtil.toBase64(companyId.Text);
             Properties.Settings.Default.loginId = MsgUtil.toBase64(loginName.Text);
-            Properties.Settings.Default.pwd = MsgUtil.toBase64(passwd.Text);
+            Properties.Settings.Default.pwd = MsgUtil.toProtectedBase64(passwd.Text);
             Properties.Settings.Default.accessToken = m_account.accessToken;
             Properties.Settings.Default.refreshToken = m_account.refreshToken;
             Properties.Settings.Default.localDeviceId = MsgUtil.toBase64(localDeviceId);
@@ -379,7 +379,7 @@ namespace DrareLio
             text = Properties.Settings.Default.pwd;
             if (text != null)
             {
-                arg["passwd"] = MsgUtil.fromBase64(text);
+                arg["passwd"] = MsgUtil.fromProtectedBase64(text);
             }
             else
             {
@@ -499,122 +499,135 @@ namespace DrareLio
             Properties.Settings.Default.loginLock = true;
             saveConfig();
 
-            FileVersionInfo ver = FileVersionInfo.GetVersionInfo(System.Reflection.Assembly.GetExecutingAssembly().Location);
-            String version = ver.ProductVersion;
+            // Released in the finally too, so a failed request does not leave the next login
+            // waiting for the lock.
+            try
+            {
+                FileVersionInfo ver = FileVersionInfo.GetVersionInfo(System.Reflection.Assembly.GetExecutingAssembly().Location);
+                String version = ver.ProductVersion;
 
-            AccountInfo account = null;
-            List<KeyValuePair<string, string>> postData = new List<KeyValuePair<string, string>>();
-            postData.Add(new KeyValuePair<string, string>("command", "loginNative"));
-            postData.Add(new KeyValuePair<string, string>("coLoginId", coid));
-            if (!isEmpty(ssoKey))
-            {
-                postData.Add(new KeyValuePair<string, string>("key", ssoKey));
-            }
-            else
-            {
-                postData.Add(new KeyValuePair<string, string>("loginName", loginname));
-                if (!isEmpty(password))
+                AccountInfo account = null;
+                List<KeyValuePair<string, string>> postData = new List<KeyValuePair<string, string>>();
+                postData.Add(new KeyValuePair<string, string>("command", "loginNative"));
+                postData.Add(new KeyValuePair<string, string>("coLoginId", coid));
+                if (!isEmpty(ssoKey))
                 {
-                    postData.Add(new KeyValuePair<string, string>("password", password));
-                }
-            }
-            if (accessToken != null)
-            {
-                postData.Add(new KeyValuePair<string, string>("accessToken", accessToken));
-            }
-            if (localDeviceId != null)
-            {
-                postData.Add(new KeyValuePair<string, string>("localDeviceId", localDeviceId));
-            }
-            if (loginType != null)
-            {
-                postData.Add(new KeyValuePair<string, string>("loginType", loginType));
-            }
-            if (version != null)
-            {
-                postData.Add(new KeyValuePair<string, string>("ver", version));
-            }
-            TimeZoneInfo tzi = TimeZoneInfo.Local;
-            TimeSpan ts = tzi.BaseUtcOffset;
-            int th = ts.Hours;
-            String tzid = "Etc/GMT";
-            if (th < 0)
-            {
-                tzid = tzid + "+" + Convert.ToString(-th);
-            }
-            else if (th > 0)
-            {
-                tzid = tzid + "-" + Convert.ToString(th);
-            }
-            postData.Add(new KeyValuePair<string, string>("timezone", tzid));
-            postData.Add(new KeyValuePair<string, string>("locale", System.Globalization.CultureInfo.CurrentCulture.Name));
-            HttpUtil.serverUri = serverUri;
-            HttpResult httpResult = await HttpUtil.postDataAsync(postData);
-            if (httpResult.StatusCode == HttpStatusCode.OK)
-            {
-                String response = await httpResult.httpResponseMessage.Content.ReadAsStringAsync();
-                account = Newtonsoft.Json.JsonConvert.DeserializeObject<AccountInfo>(response);
-                
-                if (account != null && account.errorCode == "165")
-                {
-                    if (refreshToken != null)
-                    {
-                        postData.Add(new KeyValuePair<string, string>("refreshToken", refreshToken));
-                        httpResult = await HttpUtil.postDataAsync(postData);
-                        if (httpResult.StatusCode == HttpStatusCode.OK)
-                        {
-                            response = await httpResult.httpResponseMessage.Content.ReadAsStringAsync();
-                            account = Newtonsoft.Json.JsonConvert.DeserializeObject<AccountInfo>(response);
-                        }
-                    }
-                }
-
-                if (account != null && account.errorCode == "166")
-                {
-                    if (password != null)
-                    {
-                        List<KeyValuePair<string, string>> postData2 = new List<KeyValuePair<string, string>>();
-                        foreach(KeyValuePair<string, string> keyvalue in postData)
-                        {
-                            if (keyvalue.Key.Equals("refreshToken") || keyvalue.Key.Equals("accessToken"))
-                            {
-                                continue;
-                            }
-                            postData2.Add(keyvalue);
-                        }
-                        httpResult = await HttpUtil.postDataAsync(postData2);
-                        if (httpResult.StatusCode == HttpStatusCode.OK)
-                        {
-                            response = await httpResult.httpResponseMessage.Content.ReadAsStringAsync();
-                            account = Newtonsoft.Json.JsonConvert.DeserializeObject<AccountInfo>(response);
-                        }
-                    }
-                }
-
-                if (account != null && account.accountId != null)
-                {
-                    account.setCookies(httpResult.cookies);
-                    account.localDeviceId = localDeviceId;
-                    Properties.Settings.Default.serverUri = serverUri;
-                    if (isEmpty(account.refreshToken) && !isEmpty(refreshToken))
-                    {
-                        account.refreshToken = refreshToken;
-                    }
-
-                    Properties.Settings.Default.loginLock = false;
-                    saveLoginInfo(account);
-                    if (account.driveListJson != null && account.driveListJson.Length > 0)
-                    {
-                        account.driveList = Newtonsoft.Json.JsonConvert.DeserializeObject<List<DriveInfo>>(account.driveListJson);
-                    }
+                    postData.Add(new KeyValuePair<string, string>("key", ssoKey));
                 }
                 else
+                {
+                    postData.Add(new KeyValuePair<string, string>("loginName", loginname));
+                    if (!isEmpty(password))
+                    {
+                        postData.Add(new KeyValuePair<string, string>("password", password));
+                    }
+                }
+                if (accessToken != null)
+                {
+                    postData.Add(new KeyValuePair<string, string>("accessToken", accessToken));
+                }
+                if (localDeviceId != null)
+                {
+                    postData.Add(new KeyValuePair<string, string>("localDeviceId", localDeviceId));
+                }
+                if (loginType != null)
+                {
+                    postData.Add(new KeyValuePair<string, string>("loginType", loginType));
+                }
+                if (version != null)
+                {
+                    postData.Add(new KeyValuePair<string, string>("ver", version));
+                }
+                TimeZoneInfo tzi = TimeZoneInfo.Local;
+                TimeSpan ts = tzi.BaseUtcOffset;
+                int th = ts.Hours;
+                String tzid = "Etc/GMT";
+                if (th < 0)
+                {
+                    tzid = tzid + "+" + Convert.ToString(-th);
+                }
+                else if (th > 0)
+                {
+                    tzid = tzid + "-" + Convert.ToString(th);
+                }
+                postData.Add(new KeyValuePair<string, string>("timezone", tzid));
+                postData.Add(new KeyValuePair<string, string>("locale", System.Globalization.CultureInfo.CurrentCulture.Name));
+                HttpUtil.serverUri = serverUri;
+                HttpResult httpResult = await HttpUtil.postDataAsync(postData);
+                if (httpResult.StatusCode == HttpStatusCode.OK)
+                {
+                    String response = await httpResult.httpResponseMessage.Content.ReadAsStringAsync();
+                    account = Newtonsoft.Json.JsonConvert.DeserializeObject<AccountInfo>(response);
+                
+                    if (account != null && account.errorCode == "165")
+                    {
+                        if (refreshToken != null)
+                        {
+                            postData.Add(new KeyValuePair<string, string>("refreshToken", refreshToken));
+                            httpResult = await HttpUtil.postDataAsync(postData);
+                            if (httpResult.StatusCode == HttpStatusCode.OK)
+                            {
+                                response = await httpResult.httpResponseMessage.Content.ReadAsStringAsync();
+                                account = Newtonsoft.Json.JsonConvert.DeserializeObject<AccountInfo>(response);
+                            }
+                        }
+                    }
+
+                    if (account != null && account.errorCode == "166")
+                    {
+                        if (password != null)
+                        {
+                            List<KeyValuePair<string, string>> postData2 = new List<KeyValuePair<string, string>>();
+                            foreach(KeyValuePair<string, string> keyvalue in postData)
+                            {
+                                if (keyvalue.Key.Equals("refreshToken") || keyvalue.Key.Equals("accessToken"))
+                                {
+                                    continue;
+                                }
+                                postData2.Add(keyvalue);
+                            }
+                            httpResult = await HttpUtil.postDataAsync(postData2);
+                            if (httpResult.StatusCode == HttpStatusCode.OK)
+                            {
+                                response = await httpResult.httpResponseMessage.Content.ReadAsStringAsync();
+                                account = Newtonsoft.Json.JsonConvert.DeserializeObject<AccountInfo>(response);
+                            }
+                        }
+                    }
+
+                    if (account != null && account.accountId != null)
+                    {
+                        account.setCookies(httpResult.cookies);
+                        account.localDeviceId = localDeviceId;
+                        Properties.Settings.Default.serverUri = serverUri;
+                        if (isEmpty(account.refreshToken) && !isEmpty(refreshToken))
+                        {
+                            account.refreshToken = refreshToken;
+                        }
+
+                        Properties.Settings.Default.loginLock = false;
+                        saveLoginInfo(account);
+                        if (account.driveListJson != null && account.driveListJson.Length > 0)
+                        {
+                            account.driveList = Newtonsoft.Json.JsonConvert.DeserializeObject<List<DriveInfo>>(account.driveListJson);
+                        }
+                    }
+                    else
+                    {
+                        Properties.Settings.Default.loginLock = false;
+                        saveConfig();
+                    }
+                }
+                return account;
+            }
+            finally
+            {
+                if (Properties.Settings.Default.loginLock)
                 {
                     Properties.Settings.Default.loginLock = false;
                     saveConfig();
                 }
             }
-            return account;
         }
 
 
@@ -1300,7 +1313,7 @@ namespace DrareLio
 
                     }
                 }
-                if ( accountInfo.isPassExpired || accountInfo.forcePasswordChange)
+                if (accountInfo != null && (accountInfo.isPassExpired || accountInfo.forcePasswordChange))
                 {
                     PasswordExpiredDiglog expPassDlg = new PasswordExpiredDiglog(accountInfo, this);
                     if (!isEmpty(loginType) && (loginType.Equals("password")))

@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.IO;
 using System.Net.Http;
+using System.Security.Cryptography;
 
 namespace DrareLio
 {
@@ -428,6 +429,41 @@ namespace DrareLio
             {
                 byte[] bin = System.Text.Encoding.UTF8.GetBytes(text);
                 return Convert.ToBase64String(bin);
+            }
+            catch (Exception e)
+            {
+                ;
+            }
+            return "";
+        }
+
+        /// <summary>
+        /// Encrypts for the current user (DPAPI) before the Base64, so a password kept in the
+        /// settings cannot be read back from the file by another user. Gives "" for null input.
+        /// </summary>
+        public static String toProtectedBase64(String text)
+        {
+            try
+            {
+                byte[] bin = ProtectedData.Protect(System.Text.Encoding.UTF8.GetBytes(text), null, DataProtectionScope.CurrentUser);
+                return Convert.ToBase64String(bin);
+            }
+            catch (Exception e)
+            {
+                ;
+            }
+            return "";
+        }
+
+        /// <summary>
+        /// The reverse of toProtectedBase64; "" for a value that it did not write.
+        /// </summary>
+        public static String fromProtectedBase64(String text)
+        {
+            try
+            {
+                byte[] bin = ProtectedData.Unprotect(Convert.FromBase64String(text), null, DataProtectionScope.CurrentUser);
+                return System.Text.Encoding.UTF8.GetString(bin);
             }
             catch (Exception e)
             {

@@ -307,6 +307,7 @@ namespace DrareLio
                     }
                     if (arg.Equals("/tag") && args.Length > (i + 1))
                     {
+                        i++;
                         continue;
                     }
                     if (arg.Equals("/s") && args.Length > (i + 1))

@@ -733,6 +733,11 @@ namespace DrareLio
                     _showFolderList(isV7Merge);
                     buttonOK.Enabled = true;
                 }
+                else
+                {
+                    MessageBox.Show(string.Format(MsgUtil.FMT_MSG_FAILED_TO_GET_FOLDER, httpResult.StatusCode));
+                    buttonOK.Enabled = true;
+                }
             }
             catch (Exception e)
             {
@@ -905,7 +910,11 @@ namespace DrareLio
             {
                 if (folderInfo.tag != null && joinTags(folderInfo.tag.ToArray()).Equals(joinTags(parentNames)))
                 {
-                    targetList.AddRange(folderInfo.children);
+                    // A folder with no subfolders may come with no children list.
+                    if (folderInfo.children != null)
+                    {
+                        targetList.AddRange(folderInfo.children);
+                    }
                     return;
                 }
                 getNextFolders(parentNames, folderInfo.children, targetList);

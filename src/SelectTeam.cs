@@ -504,6 +504,11 @@ namespace DrareLio
                     _showFolderList(null);
                     buttonOK.Enabled = true;
                 }
+                else
+                {
+                    MessageBox.Show(string.Format(MsgUtil.FMT_MSG_FAILED_TO_GET_FOLDER, httpResult.StatusCode));
+                    buttonOK.Enabled = true;
+                }
             }
             catch (Exception e)
             {

@@ -178,8 +178,12 @@ namespace DrareLio {
                         }
                     } else {
                         updateStatusList(index, fileName, MsgUtil.dicStatus[-1]);
+                        m_iconList[index].Visible = false;
                     }
                 }
+            } else {
+                updateStatusList(index, fileName, MsgUtil.dicStatus[-1]);
+                m_iconList[index].Visible = false;
             }
         }
 

@@ -7,7 +7,8 @@ namespace IWshRuntimeLibrary
 {
     /// <summary>
     /// Local copy of the Windows Script Host shortcut interface. TypeIdentifier lets it stand in
-    /// for the library type. Its Guid and DispIds must match that COM type.
+    /// for the library type. Its Guid and DispIds must match that COM type, and the _VtblGap
+    /// members keep the vtable slots of the members it leaves out.
     /// </summary>
     [ComImport]
     [DefaultMember("FullName")]
@@ -58,6 +59,11 @@ namespace IWshRuntimeLibrary
         }
 
         /// <summary>
+        /// Holds the two vtable slots of Hotkey (get and set), which this copy does not use.
+        /// </summary>
+        void _VtblGap1_2();
+
+        /// <summary>
         /// Takes "path,index", as in the executable path followed by ",0".
         /// </summary>
         [DispId(1003)]
@@ -74,6 +80,11 @@ namespace IWshRuntimeLibrary
             [param: MarshalAs(UnmanagedType.BStr)]
             set;
         }
+
+        /// <summary>
+        /// Holds the vtable slot of RelativePath (set only).
+        /// </summary>
+        void _VtblGap2_1();
 
         [DispId(1005)]
         string TargetPath
@@ -120,6 +131,11 @@ namespace IWshRuntimeLibrary
             [param: MarshalAs(UnmanagedType.BStr)]
             set;
         }
+
+        /// <summary>
+        /// Holds the vtable slot of Load.
+        /// </summary>
+        void _VtblGap3_1();
 
         /// <summary>
         /// Writes the shortcut file; until then, property changes live only in memory.

@@ -32,6 +32,11 @@ namespace IWshRuntimeLibrary
         public int WindowStyle { get; set; }
         public string WorkingDirectory { get; set; }
 
+        // The vtable gaps of the interface copy: no members here.
+        public void _VtblGap1_2() { }
+        public void _VtblGap2_1() { }
+        public void _VtblGap3_1() { }
+
         public void Save()
         {
             StringBuilder sb = new StringBuilder();

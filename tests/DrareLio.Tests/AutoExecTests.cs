@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
@@ -53,6 +54,18 @@ namespace DrareLio.Tests
                 await Ui.until(() => Task.FromResult(Directory.Exists(Path.Combine(folder, "success")) &&
                     Directory.GetFiles(Path.Combine(folder, "success")).Length == 2));
                 Assert.True(form.isTimerEnabled());
+                // Minimizing and restoring the dialog keeps the run going. Mono raises the size
+                // events of a state change late or not at all, so the test raises them as Windows does.
+                AutoExecDialog dialog = Application.OpenForms.OfType<AutoExecDialog>().Single();
+                MethodInfo sizeChanged = typeof(Form).GetMethod("OnSizeChanged", BindingFlags.NonPublic | BindingFlags.Instance);
+                foreach (FormWindowState state in new[] { FormWindowState.Minimized, FormWindowState.Normal })
+                {
+                    dialog.WindowState = state;
+                    await Ui.until(() => Task.FromResult(dialog.WindowState == state));
+                    sizeChanged.Invoke(dialog, new object[] { EventArgs.Empty });
+                }
+                Assert.True(form.isTimerEnabled());
+                Assert.Contains(dialog.getMode(), new[] { AutoExecDialog.MODE_WAITING, AutoExecDialog.MODE_RUNNING });
                 form.stopAutoExecTimer();
                 form.Hide();
             });

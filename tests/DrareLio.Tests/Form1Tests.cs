@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using Newtonsoft.Json;
 using Xunit;
 
 namespace DrareLio.Tests
@@ -56,6 +57,16 @@ namespace DrareLio.Tests
                 Assert.Equal(new[] { "s-61" }, form.getAccount().cartInfo.driveInfoList.Select(d => d.driveId));
                 Assert.Equal(new[] { "s-61" }, rows(form).Select(r => r.getDriveId()));
             });
+        }
+
+        [Fact]
+        public void aFolderWithNoSubfoldersOpensEmpty()
+        {
+            // The server may send no children list for a folder with no subfolders.
+            FolderListInfo reply = JsonConvert.DeserializeObject<FolderListInfo>("{\"result\":true,\"folderList\":[{\"folderName\":\"数学\",\"tag\":[\"数学\"],\"children\":null}]}");
+            List<FolderInfo> opened = new List<FolderInfo>();
+            SelectDrive.getNextFolders(new[] { "数学" }, reply.folderList, opened);
+            Assert.Empty(opened);
         }
 
         [Fact]

@@ -133,7 +133,31 @@ namespace DrareLio.Tests
                 // Under a modal main window, Mono gives a window opened after a message box no keys.
                 Assert.False(main.Modal);
                 Assert.False(login.Visible);
+                // The saved password is kept encrypted, and the next start reads it back.
+                Assert.NotEqual(MsgUtil.toBase64("Tanaka#2026"), Properties.Settings.Default.pwd);
+                Assert.Equal("Tanaka#2026", LoginForm.loadLoginInfo()["passwd"]);
                 main.Hide();
+            });
+        }
+
+        [Fact]
+        public void aStartWithParametersForAnUnknownCompanyOpensTheLoginForm()
+        {
+            Ui.Run(async ui =>
+            {
+                LoginForm.clearLoginInfo();
+                LoginForm form = new LoginForm(new Dictionary<string, object>
+                {
+                    ["companyId"] = "no-such-company",
+                    ["userId"] = "yamada",
+                    ["password"] = "Yamada#2026",
+                    ["driveId"] = new List<string> { "s-71" },
+                    ["filepath"] = new List<string> { "a.pdf" }
+                });
+                await Ui.until(() => Task.FromResult(form.Controls.Find("companyId", true).Length > 0));
+                Assert.Equal("no-such-company", form.Controls.Find("companyId", true)[0].Text);
+                Assert.Empty(ui.Messages);
+                Assert.False(Properties.Settings.Default.cartLock);
             });
         }
 

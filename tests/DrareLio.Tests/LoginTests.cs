@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Net;
+using System.Net.Sockets;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Xunit;
@@ -39,6 +40,14 @@ namespace DrareLio.Tests
             Assert.Equal("201", wrong.errorCode);
 
             Assert.Null(await login("no-such-company", "yamada", "Yamada#2026", null, null));
+
+            // A server that cannot be reached leaves the login lock free for the next login.
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            string closed = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+            probe.Stop();
+            await Assert.ThrowsAnyAsync<Exception>(() => LoginForm.InnerLoginAsync("school7", "yamada", "Yamada#2026", null, null, "device-1", closed, null, MsgUtil.LOGIN_TYPE_PASSWORD));
+            Assert.False(Properties.Settings.Default.loginLock);
         }
 
         [Fact]

@@ -11,7 +11,7 @@ namespace DrareLio.Tests
         {
             ParamUtil.saveParamSet("会議:1", "/t \"週次 会議\" /d 共有ドライブ /id D1_t1,t2 /id D2 /s 2 /Q \"C:\\data\\a b.pdf\"");
             // A second save under the same name replaces the first.
-            ParamUtil.saveParamSet("会議:1", "/t \"週次 会議\" /id D1_t1,t2 /id D2 /s 2 /Q \"C:\\data\\a b.pdf\"");
+            ParamUtil.saveParamSet("会議:1", "/t \"週次 会議\" /id D1_t1,t2 /id D2 /tag 国語 /s 2 /Q \"C:\\data\\a b.pdf\"");
             Properties.Settings.Default.Reload();
 
             Dictionary<string, object> param = new Dictionary<string, object>();
@@ -22,6 +22,7 @@ namespace DrareLio.Tests
             Assert.Equal(new List<List<string>> { new List<string> { "t1", "t2" }, new List<string>() }, param["tagList"]);
             Assert.Equal("2", param["saveType"]);
             Assert.Equal(true, param["quiet"]);
+            // The value of /tag is passed over, not taken as a file.
             Assert.Equal(new List<string> { "C:\\data\\a b.pdf" }, param["filepath"]);
             Assert.Equal("会議:1", param["pset"]);
 
