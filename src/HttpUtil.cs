@@ -182,13 +182,6 @@ namespace DrareLio
                     cookieContainer.SetCookies(new Uri(contextUri), cookie.Name + "=" + cookie.Value);
                 }
             }
-            // This string is built but never read.
-            String buf = "";
-            foreach(var pair in postData)
-            {
-                buf += pair.Key + ":" + pair.Value + ";";
-            }
-
             var handler = new HttpClientHandler
             {
                 CookieContainer = cookieContainer
@@ -221,7 +214,6 @@ namespace DrareLio
                 content = new StringContent(sb.ToString(), Encoding.UTF8, "application/x-www-form-urlencoded");
             }
             var httpResponseMessage = await httpClient.PostAsync(requestUrl, content);
-            var header = cookieContainer.GetCookieHeader(new Uri(contextUri));
             // Read from the same container the handler filled, so it holds the cookies sent plus
             // any the server set or replaced for this path.
             IEnumerable<Cookie> responseCookies = cookieContainer.GetCookies(new Uri(contextUri)).Cast<Cookie>();

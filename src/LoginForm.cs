@@ -1540,7 +1540,6 @@ namespace DrareLio
 
         public static async Task<List<DriveInfo>> checkDriveInfo(List<DriveInfo> driveInfoList, AccountInfo accountInfo)
         {
-            DriveListInfo paramObj = new DriveListInfo();
             try
             {
                 List<KeyValuePair<string, string>> postData = new List<KeyValuePair<string, string>>();
@@ -1575,7 +1574,6 @@ namespace DrareLio
         {
             foreach (DriveInfo drive in driveList)
             {
-                String driveName = drive.driveName;
                 String driveId = drive.driveId;
                 if (driveId == null)
                 {
@@ -1640,7 +1638,7 @@ namespace DrareLio
                 postData.Add(new KeyValuePair<string, string>("command", "getCompanyInfoDirect"));
                 postData.Add(new KeyValuePair<string, string>("coLoginId", coid));
                 HttpUtil.serverUri = serverUri;
-                HttpResult httpResult = await HttpUtil.postDataAsync(postData, (IEnumerable<Cookie>)null, (String)null);
+                HttpResult httpResult = await HttpUtil.postDataAsync(postData, null, null);
                 if (httpResult.StatusCode == HttpStatusCode.OK)
                 {
                     response = await httpResult.httpResponseMessage.Content.ReadAsStringAsync();
@@ -1662,7 +1660,7 @@ namespace DrareLio
                 String response = null;
                 List<KeyValuePair<string, string>> postData = new List<KeyValuePair<string, string>>();
                 postData.Add(new KeyValuePair<string, string>("command", "getAccountInfo"));
-                HttpResult httpResult = await HttpUtil.postDataAsync(postData, cookies, (String)null);
+                HttpResult httpResult = await HttpUtil.postDataAsync(postData, cookies, null);
                 if (httpResult.StatusCode == HttpStatusCode.OK)
                 {
                     response = await httpResult.httpResponseMessage.Content.ReadAsStringAsync();

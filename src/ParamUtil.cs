@@ -280,10 +280,8 @@ namespace DrareLio
                         // A value such as "abc_t1,t2" gives the id "abc" and the tags [t1, t2].
                         // "abc_" gives "abc" with no tags. A leading underscore, as in "_x", is
                         // not treated as a separator, so the whole text becomes the id.
-                        int idx = -1;
-                        int idxid = strdriveId.IndexOf("_");
-                        idx = idxid;
-                        if (idxid > 0 && strdriveId.Length > (idx + 1))
+                        int idx = strdriveId.IndexOf("_");
+                        if (idx > 0 && strdriveId.Length > (idx + 1))
                         {
                             //有tag
                             string tagstr = strdriveId.Substring(idx + 1);
@@ -293,7 +291,7 @@ namespace DrareLio
                                 tag.AddRange(tags);
                             }
                         }
-                        int len = len = strdriveId.Length;
+                        int len = strdriveId.Length;
                         if (idx > 0)
                         {
                             len = idx;

@@ -192,7 +192,6 @@ namespace DrareLio
             {
                 foreach (DriveInfo drive in driveList)
                 {
-                    string name = drive.driveName;
                     string id = drive.driveId;
                     string part = drive.part;
                     // The first drive with part "1" is taken as the private drive; any later ones
@@ -296,7 +295,7 @@ namespace DrareLio
                     // The V7 breadcrumb shows only the deepest entry. The first entry's id serves
                     // as the top parent, which decides whether an entry gets a team-root icon.
                     imgIndex = getDriveImageIndexV7(m_account, m_parentFolders[dix][1], m_parentFolders[0][1]);
-                    ListViewItem litem = addItemToSelectedDriveList(imgIndex, m_parentFolders[dix][0], m_parentFolders[dix][1]);
+                    addItemToSelectedDriveList(imgIndex, m_parentFolders[dix][0], m_parentFolders[dix][1]);
                 }
                 else
                 {
@@ -307,7 +306,7 @@ namespace DrareLio
                         {
                             imgIndex = DRIVE_IMAGEINDEX_NONE;
                         }
-                        ListViewItem item = addItemToSelectedDriveList(imgIndex, m_parentFolders[i][0], m_parentFolders[i][1]);
+                        addItemToSelectedDriveList(imgIndex, m_parentFolders[i][0], m_parentFolders[i][1]);
                     }
                 }
             }
@@ -324,7 +323,7 @@ namespace DrareLio
                 //フォルダ
                 for (int i = 0; i < m_parentFolders.Count; i++)
                 {
-                    ListViewItem item = addItemToSelectedDriveList(DRIVE_IMAGEINDEX_FOLDER, m_parentFolders[i][0], m_parentFolders[i][1]);
+                    addItemToSelectedDriveList(DRIVE_IMAGEINDEX_FOLDER, m_parentFolders[i][0], m_parentFolders[i][1]);
                 }
             }
             // OK depends only on whether a drive id is set, so it also gates what selectDrive_set
@@ -430,11 +429,8 @@ namespace DrareLio
                             string name = drive.driveName;
                             string id = drive.driveId;
                             string part = drive.part;
-                            string hidden = drive.hidden;
-                            string teamId = (drive.teamId == null) ? "" : drive.teamId;
                             var parentId = (drive.parentId == null) ? "" : drive.parentId;
                             var teamPart = (drive.treeTeemPart == null) ? "4" : drive.treeTeemPart;
-                            var userType = drive.driveUserType;
                             // A missing treeTeemPart is treated as "4", so drives without it are
                             // listed.
                             if (part.Equals("0") && teamPart.Equals("4") && !drive.isHidden())
@@ -480,10 +476,7 @@ namespace DrareLio
                         string name = drive.driveName;
                         string id = drive.driveId;
                         string part = drive.part;
-                        string hidden = drive.hidden;
                         string parentId = drive.parentId;
-                        string resourceType = drive.resourceType;
-                        string userType = drive.driveUserType;
                         var imgIndex = DRIVE_IMAGEINDEX_DRIVE;
                         if (m_account.isV7())
                         {
@@ -528,7 +521,7 @@ namespace DrareLio
                         id = System.Convert.ToString((long)teamInfo["teamId"]);
                     }
                     var own = (teamInfo["driveUserType"] != null && (teamInfo["driveUserType"].Equals("1") || teamInfo["driveUserType"].Equals("2")));
-                    ListViewItem item = addItemToDriveListView(own ? DRIVE_IMAGEINDEX_TEAM_OWN : DRIVE_IMAGEINDEX_TEAM, (string)teamInfo["teamName"], id);
+                    addItemToDriveListView(own ? DRIVE_IMAGEINDEX_TEAM_OWN : DRIVE_IMAGEINDEX_TEAM, (string)teamInfo["teamName"], id);
 
                     // Each listed team resets the selection to the placeholders, so the team list
                     // opens with nothing chosen.
@@ -590,7 +583,6 @@ namespace DrareLio
                     {
                         if (driveListView.Items[i].Selected)
                         {
-                            int index = m_mode == 0 ? i : (i + 2);
                             string id = (string)driveListView.Items[i].Tag;
                             // Rows without a Tag cannot be entered, so the click is undone.
                             if (id == null)
@@ -767,10 +759,6 @@ namespace DrareLio
             m_childList.Clear();
             foreach (DriveInfo drive in driveList)
             {
-                string name = drive.driveName;
-                string id = drive.driveId;
-                string part = drive.part;
-                string hidden = drive.hidden;
                 string teamId = drive.teamId;
                 string teamPart = drive.treeTeemPart;
                 // A hidden drive contributes nothing, not even its children.
@@ -873,7 +861,7 @@ namespace DrareLio
                         string name = folder.folderName;
                         // An empty id marks the row as a tag folder for SetSelectedDriveId.
                         string id = "";
-                        ListViewItem item = addItemToDriveListView(imgIndex, name, id);
+                        addItemToDriveListView(imgIndex, name, id);
                     }
                 }
             }
@@ -961,7 +949,7 @@ namespace DrareLio
                 }
                 // The drive id and tag list are read before the first await. That is what lets
                 // buttonOK_Click clear the state right after calling this method.
-                bool ret = await m_parent.setSelectDrive(m_selectedDriveId, tagList);
+                await m_parent.setSelectDrive(m_selectedDriveId, tagList);
             }
             catch (Exception e)
             {

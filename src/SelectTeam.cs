@@ -156,7 +156,7 @@ namespace DrareLio
                 }
             }
 
-            ListViewItem item = addItemToListView(listTeamTree, listTreeImgIndex, listTreeDriveName, listTreeDriveId, headerName);
+            addItemToListView(listTeamTree, listTreeImgIndex, listTreeDriveName, listTreeDriveId, headerName);
             if (!LoginForm.isEmpty(m_selectedDriveId))
             {
                 buttonOK.Enabled = true;
@@ -419,7 +419,7 @@ namespace DrareLio
 
                     // The dialog hides only after the parent accepts the choice; on an exception
                     // it stays open.
-                    bool ret = await m_parent.setSelectTeam(m_selectedDriveId, tagList);
+                    await m_parent.setSelectTeam(m_selectedDriveId, tagList);
                     Hide();
                 }
                 catch (Exception ex)
