@@ -62,7 +62,7 @@ namespace DrareLio
 
         private List<string[]> m_fileIdList = null;
 
-        private System.Windows.Forms.Timer t = null;
+        private System.Windows.Forms.Timer m_resetTimer = null;
 
 
         public AutoExecDialog(Form1 form1)
@@ -380,10 +380,10 @@ namespace DrareLio
             {
                 changeMode(MODE_ERROR);
                 labelProgress.Text = MsgUtil.MSG_ERR_DISTRIBUTE_NOTE;
-                t = new System.Windows.Forms.Timer();
-                t.Tick += new EventHandler(clearProgress);
-                t.Interval = 2000; //ms
-                t.Start();
+                m_resetTimer = new System.Windows.Forms.Timer();
+                m_resetTimer.Tick += new EventHandler(clearProgress);
+                m_resetTimer.Interval = 2000; //ms
+                m_resetTimer.Start();
             }
             else
             {
@@ -445,10 +445,10 @@ namespace DrareLio
                 // ids are also dropped, so a later cancel has nothing to send.
                 if (total <= (success + error))
                 {
-                    t = new System.Windows.Forms.Timer();
-                    t.Tick += new EventHandler(clearProgress);
-                    t.Interval = 2000; //ms
-                    t.Start();
+                    m_resetTimer = new System.Windows.Forms.Timer();
+                    m_resetTimer.Tick += new EventHandler(clearProgress);
+                    m_resetTimer.Interval = 2000; //ms
+                    m_resetTimer.Start();
                     setConvertIds(null);
                 }
             }
@@ -462,10 +462,10 @@ namespace DrareLio
         {
             success = 0;
             error = 0;
-            if (t != null)
+            if (m_resetTimer != null)
             {
-                t.Enabled = false;
-                t = null;
+                m_resetTimer.Enabled = false;
+                m_resetTimer = null;
             }
 
             if (isTimerOn())
@@ -487,11 +487,11 @@ namespace DrareLio
             error = 0;
             changeMode(AutoExecDialog.MODE_OFF);
             m_parent.stopAutoExecTimer();
-            if (t != null)
+            if (m_resetTimer != null)
             {
-                t.Enabled = false;
-                t.Stop();
-                t = null;
+                m_resetTimer.Enabled = false;
+                m_resetTimer.Stop();
+                m_resetTimer = null;
             }
 
             m_parent.setJobRunning(false);
@@ -545,15 +545,15 @@ namespace DrareLio
 
             // Replaces any pending clearProgress timer, so stopTimer is the only handler left to
             // fire, 2 s later.
-            if (t != null)
+            if (m_resetTimer != null)
             {
-                t.Stop();
+                m_resetTimer.Stop();
             }
 
-            t = new System.Windows.Forms.Timer();
-            t.Tick += new EventHandler(stopTimer);
-            t.Interval = 2000; //ms
-            t.Start();
+            m_resetTimer = new System.Windows.Forms.Timer();
+            m_resetTimer.Tick += new EventHandler(stopTimer);
+            m_resetTimer.Interval = 2000; //ms
+            m_resetTimer.Start();
 
             m_parent.setJobRunning(false);
             // Results that still arrive for the cancelled run now fail isRightJob.

@@ -232,14 +232,14 @@ namespace DrareLio
         /// Uploads one file as multipart. The filename serves as both the part name and the file
         /// name.
         /// </summary>
-        public async static System.Threading.Tasks.Task<HttpResult> postMultiPart(byte[] imagebytearraystring, String filename, IEnumerable<Cookie> cookies, String token)
+        public async static System.Threading.Tasks.Task<HttpResult> postMultiPart(byte[] fileBytes, String filename, IEnumerable<Cookie> cookies, String token)
         {
             string _serverUri = (HttpUtil.serverUri == null) ? "" : HttpUtil.serverUri;
             string contextUri = _serverUri.EndsWith("/") ? _serverUri + "brasaroCloudWeb/Account" : _serverUri + "/brasaroCloudWeb/Account";
             string uploadUrl = contextUri + "/uploadDirect";
 
             var content = new MultipartFormDataContent();
-            content.Add(new ByteArrayContent(imagebytearraystring, 0, imagebytearraystring.Count()), filename, filename);
+            content.Add(new ByteArrayContent(fileBytes, 0, fileBytes.Count()), filename, filename);
 
             if (token != null)
             {
@@ -277,7 +277,7 @@ namespace DrareLio
                 StatusCode = httpResponseMessage.StatusCode,
                 cookies = responseCookies,
                 httpResponseMessage = httpResponseMessage,
-                etc = Convert.ToString(imagebytearraystring.Count())
+                etc = Convert.ToString(fileBytes.Count())
             };
             return result;
         }

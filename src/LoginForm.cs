@@ -631,22 +631,22 @@ namespace DrareLio
         }
 
 
-        public static async Task<AccountInfo> InnerLoginAsync(String coid, String loginname, String password, String accessToken, String refreshToken, String localDeviceId, String loginKey)
+        public static async Task<AccountInfo> InnerLoginAsync(String coid, String loginname, String password, String accessToken, String refreshToken, String localDeviceId, String loginType)
         {
             String serverUri = await getServerUri(coid);
             if (serverUri == null)
             {
                 return null;
             }
-            return await InnerLoginAsync(coid, loginname, password, accessToken, refreshToken, localDeviceId, serverUri, null, loginKey);
+            return await InnerLoginAsync(coid, loginname, password, accessToken, refreshToken, localDeviceId, serverUri, null, loginType);
         }
 
-        private async Task<AccountInfo> _LoginAsync(String coid, String loginname, String password, String accessToken, String refreshToken, String localDeviceId, String loginKey)
+        private async Task<AccountInfo> _LoginAsync(String coid, String loginname, String password, String accessToken, String refreshToken, String localDeviceId, String loginType)
         {
             AccountInfo accountInfo = null;
             try
             {
-                accountInfo = await InnerLoginAsync(coid, loginname, password, accessToken, refreshToken, localDeviceId, loginKey);
+                accountInfo = await InnerLoginAsync(coid, loginname, password, accessToken, refreshToken, localDeviceId, loginType);
                 if (accountInfo != null && accountInfo.accountId != null)
                 {
                     accountInfo.savePwd(password);
@@ -1518,9 +1518,9 @@ namespace DrareLio
             return httpResult;
         }
 
-        internal static async Task<HttpResult> postMultiPartWithReLogin(byte[] imagebytearraystring, String filename, AccountInfo account)
+        internal static async Task<HttpResult> postMultiPartWithReLogin(byte[] fileBytes, String filename, AccountInfo account)
         {
-            HttpResult httpResult = await HttpUtil.postMultiPart(imagebytearraystring, filename, account.getCookies(), account.getSecureToken());
+            HttpResult httpResult = await HttpUtil.postMultiPart(fileBytes, filename, account.getCookies(), account.getSecureToken());
             if (httpResult.StatusCode == HttpStatusCode.OK)
             {
                 String response = await httpResult.httpResponseMessage.Content.ReadAsStringAsync();
@@ -1531,7 +1531,7 @@ namespace DrareLio
                     if (_account != null && isEmpty(_account.errorCode))
                     {
                         account.copyAccount(_account);
-                        httpResult = await HttpUtil.postMultiPart(imagebytearraystring, filename, account.getCookies(), account.getSecureToken());
+                        httpResult = await HttpUtil.postMultiPart(fileBytes, filename, account.getCookies(), account.getSecureToken());
                     }
                 }
             }

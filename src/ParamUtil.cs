@@ -356,12 +356,12 @@ namespace DrareLio
                     }
                     if (arg.Equals("/m"))
                     {
-                        String strMutulNote = trim(args[i + 1]);
+                        String strMultiNote = trim(args[i + 1]);
                         try
                         {
                             // Text that Convert.ToBoolean cannot read, such as "yes", is ignored,
                             // and multiNote is left as it was.
-                            paramDic["multiNote"] = Convert.ToBoolean(strMutulNote);
+                            paramDic["multiNote"] = Convert.ToBoolean(strMultiNote);
                         }
                         catch
                         {
@@ -413,10 +413,10 @@ namespace DrareLio
                     //自動終了
                     if (arg.Equals("/expd"))
                     {
-                        String stregx = trim(args[i + 1]);
+                        String strexpd = trim(args[i + 1]);
                         try
                         {
-                            paramDic["expireDateDynamic"] = stregx;
+                            paramDic["expireDateDynamic"] = strexpd;
                         }
                         catch
                         {

@@ -1115,16 +1115,16 @@ namespace DrareLio
             var teamList = account.teamList;
             foreach (Dictionary<string, object> teamInfo in teamList)
             {
-                string temaId = "-1";
+                string teamId = "-1";
                 if (teamInfo["teamId"] != null && teamInfo["teamId"].GetType().Equals(typeof(string)))
                 {
-                    temaId = (string)teamInfo["teamId"];
+                    teamId = (string)teamInfo["teamId"];
                 }
                 else if (teamInfo["teamId"] != null && teamInfo["teamId"].GetType().Equals(typeof(System.Int64)))
                 {
-                    temaId = ((System.Int64)teamInfo["teamId"]).ToString();
+                    teamId = ((System.Int64)teamInfo["teamId"]).ToString();
                 }
-                if (temaId.Equals(id))
+                if (teamId.Equals(id))
                 {
                     return true;
                 }
@@ -1137,16 +1137,16 @@ namespace DrareLio
             var teamList = account.teamList;
             foreach (Dictionary<string, object> teamInfo in teamList)
             {
-                string temaId = "-1";
+                string teamId = "-1";
                 if (teamInfo["teamId"] != null && teamInfo["teamId"].GetType().Equals(typeof(string)))
                 {
-                    temaId = (string)teamInfo["teamId"];
+                    teamId = (string)teamInfo["teamId"];
                 }
                 else if (teamInfo["teamId"] != null && teamInfo["teamId"].GetType().Equals(typeof(System.Int64)))
                 {
-                    temaId = ((System.Int64)teamInfo["teamId"]).ToString();
+                    teamId = ((System.Int64)teamInfo["teamId"]).ToString();
                 }
-                if (temaId.Equals(id))
+                if (teamId.Equals(id))
                 {
                     return teamInfo;
                 }

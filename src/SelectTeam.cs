@@ -369,9 +369,9 @@ namespace DrareLio
                 m_parentFolders.RemoveAt(m_parentFolders.Count - 1);
                 if (m_parentFolders.Count > 0)
                 {
-                    string paretFolderName = m_parentFolders[m_parentFolders.Count - 1];
+                    string parentFolderName = m_parentFolders[m_parentFolders.Count - 1];
                     m_parentFolders.RemoveAt(m_parentFolders.Count - 1);
-                    _showFolderList(paretFolderName);
+                    _showFolderList(parentFolderName);
 
                     return;
                 }

@@ -15,11 +15,11 @@ namespace DrareLio
         /// Resolved once from the registered ProgID; it is null when Word is not installed, and
         /// each public method checks for that before starting.
         /// </summary>
-        private static Type t = Type.GetTypeFromProgID("Word.Application");
+        private static Type wordType = Type.GetTypeFromProgID("Word.Application");
 
         public static void CreateWordTextFile(String textFilePathName, String saveAsPathName)
         {
-            if (t == null)
+            if (wordType == null)
             {
                 throw new Exception("no type for Word.Application");
             }
@@ -40,7 +40,7 @@ namespace DrareLio
             object missing = Type.Missing;
             try
             {
-                objWord = Activator.CreateInstance(t);
+                objWord = Activator.CreateInstance(wordType);
                 objWord.Visible = false;
                 // 文書を開く
                 document = objWord.Documents.Add();
@@ -113,7 +113,7 @@ namespace DrareLio
         /// <param name="wordFilePathName">base wordFile</param>
         /// <param name="saveAsPathName">saveAs PDFFile</param>
         public static void SaveAsPdf(String wordFilePathName, String saveAsPathName) {
-            if (t == null)
+            if (wordType == null)
             {
                 throw new Exception("no type for Word.Application");
             }
@@ -123,7 +123,7 @@ namespace DrareLio
             object missing = Type.Missing;
             try
             {
-                file = Activator.CreateInstance(t);
+                file = Activator.CreateInstance(wordType);
                 documents = file.Documents;
                 document = documents.Open(wordFilePathName);
                 document.SaveAs(saveAsPathName, Microsoft.Office.Interop.Word.WdExportFormat.wdExportFormatPDF);
