@@ -54,8 +54,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("appicon512", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("appicon512", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -63,8 +63,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("back24", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("back24", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -72,8 +72,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("clear", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("clear", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -81,8 +81,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("clear2", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("clear2", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -90,8 +90,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("drive_edit_drive", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("drive_edit_drive", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -99,8 +99,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("drive_edit_drive_25x20", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("drive_edit_drive_25x20", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -108,8 +108,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("drive_edit_folder", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("drive_edit_folder", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -117,8 +117,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("drive_edit_folder_25x20", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("drive_edit_folder_25x20", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -126,8 +126,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("drive_edit_folder_own", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("drive_edit_folder_own", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -135,8 +135,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("drive_edit_folder_own_25x20", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("drive_edit_folder_own_25x20", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -144,8 +144,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("icon_close", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("icon_close", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -153,8 +153,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("icon_close_16", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("icon_close_16", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -162,8 +162,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("icon_close_16_hover", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("icon_close_16_hover", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -171,8 +171,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("icon_close_hover", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("icon_close_hover", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -180,8 +180,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("icon_close_red", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("icon_close_red", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -189,8 +189,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("icon_driveuser_delete", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("icon_driveuser_delete", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -198,8 +198,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("icon_group", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("icon_group", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -207,8 +207,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("icon_sd", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("icon_sd", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -216,8 +216,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("icon_team", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("icon_team", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -225,8 +225,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("icon_user", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("icon_user", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -234,8 +234,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("independent_folder", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("independent_folder", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -243,8 +243,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("independent_folder_25x20", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("independent_folder_25x20", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -252,8 +252,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("independent_folder_own", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("independent_folder_own", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -261,8 +261,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("independent_folder_own_25x20", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("independent_folder_own_25x20", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -270,8 +270,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("private_folder", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("private_folder", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -279,8 +279,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("private_folder_25x20", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("private_folder_25x20", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -288,8 +288,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("progress_icon", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("progress_icon", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -297,8 +297,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("tagfolder", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("tagfolder", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -306,8 +306,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("team_folder", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("team_folder", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -315,8 +315,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("team_folder_25x20", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("team_folder_25x20", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -324,8 +324,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("team_folder_own", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("team_folder_own", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -333,8 +333,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("team_folder_own_25x20", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("team_folder_own_25x20", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -342,8 +342,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("team_root", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("team_root", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -351,8 +351,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("team_root_25x20", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("team_root_25x20", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -360,8 +360,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("team_root_own", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("team_root_own", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
 
@@ -369,8 +369,8 @@ namespace DrareLio.Properties
         {
             get
             {
-                object @object = DrareLio.Properties.Resources.ResourceManager.GetObject("team_root_own_25x20", DrareLio.Properties.Resources.resourceCulture);
-                return (System.Drawing.Bitmap)@object;
+                object obj = DrareLio.Properties.Resources.ResourceManager.GetObject("team_root_own_25x20", DrareLio.Properties.Resources.resourceCulture);
+                return (System.Drawing.Bitmap)obj;
             }
         }
     }
